@@ -336,8 +336,7 @@ public partial class GameManager : MonoBehaviour
     public void UseWealth()
     {
         SoundManager.instance.RandomPotionSound();
-        // Wealth checks the vision unlimited flag, not a wealth flag.
-        if (unlimitedVisionsActivated == false)
+        if (unlimitedWealthsActivated == false)
         {
             ModifyBooster(-1, 3);
         }

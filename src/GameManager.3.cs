@@ -552,7 +552,7 @@ public partial class GameManager : MonoBehaviour
     IEnumerator DisableFlameAfter(GameObject g)
     {
         yield return new WaitForSeconds(0.5f);
-        
+        g.SetActive(false);
         
     }
     
@@ -594,7 +594,7 @@ public partial class GameManager : MonoBehaviour
     IEnumerator DisableShieldAfter(GameObject g)
     {
         yield return new WaitForSeconds(0.5f);
-        
+        g.SetActive(false);
     }
     
     

@@ -238,12 +238,9 @@ public partial class GameManager : MonoBehaviour
                 fileSaveStringText = url;
             }
 
-            // Padding is checked against the child count of the first child but filled up to the
-            // holder's own child count, so both counts shape how long the string grows.
-            if (targetHolder.transform.GetChild(0).transform.childCount > fileSaveStringText.Length)
+            // The string is padded with 'a' up to the holder's own child count.
+            if (targetHolder.transform.childCount > fileSaveStringText.Length)
             {
-                // When the holder has fewer children than the string is long, missingCount is zero
-                // or negative and the loop adds nothing; the string is never shortened.
                 int missingCount = targetHolder.transform.childCount - fileSaveStringText.Length;
                 for (int i = 0; i < missingCount; i++)
                 {

@@ -164,6 +164,7 @@ namespace CompleteProject
 
         public void ClickRestoreFromSettings()
         {
+            RestorePurchases();
         }
 
         //  
