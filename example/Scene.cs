@@ -302,33 +302,33 @@ public class Scene
             switch (words.Length == 0 ? "" : words[0])
             {
                 case "": break;
-                case "wait": Host.Run(Seconds(words, 1)); break;
+                case "wait": Host.Run(Number(words, 1)); break;
                 case "hold":
-                    Input.touching = true;
                     Input.mousePosition = new Vector3(Screen.width * (Side(words[1], "left", "right") ? 0.25f : 0.75f), Screen.height / 2);
-                    Host.Run(Seconds(words, 2));
+                    Input.touching = true;
+                    Host.Run(Number(words, 2));
                     Input.Release();
                     break;
                 case "key":
                     Input.keys.Add(Side(words[1], "a", "d") ? KeyCode.A : KeyCode.D);
-                    Host.Run(Seconds(words, 2));
+                    Host.Run(Number(words, 2));
                     Input.Release();
                     break;
                 case "click": Click(words); break;
                 case "select": EventSystem.current.currentSelectedGameObject = Find(words[1]); break;
-                case "scroll": Scroll(words[1], float.Parse(words[2])); break;
+                case "scroll": Scroll(words[1], Number(words, 2)); break;
                 case "show": Show(words.Length > 1 ? line.Substring(line.IndexOf(' ') + 1) : ""); break;
                 case "seed": UnityEngine.Random.InitState(int.Parse(words[1])); break;
                 default: output.WriteLine("unknown command: " + words[0] + " (wait, hold, key, click, select, scroll, show, seed)"); break;
             }
         }
-        catch (Exception e) when (!(e is TargetInvocationException))
+        catch (Exception e)
         {
             output.WriteLine("cannot run '" + line + "': " + e.Message);
         }
     }
 
-    static float Seconds(string[] words, int at) => float.Parse(words[at], System.Globalization.CultureInfo.InvariantCulture);
+    static float Number(string[] words, int at) => float.Parse(words[at], System.Globalization.CultureInfo.InvariantCulture);
 
     static bool Side(string word, string first, string second)
     {
