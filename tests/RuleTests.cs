@@ -43,6 +43,15 @@ public class RuleTests
     }
 
     [Fact]
+    public void ARunWithNoSteeringEndsByItselfInTheGameOverScreen()
+    {
+        var play = new Play().Started();
+        play.Run("wait 60");
+        Assert.True(play.Open("gameOverScreen") && GameManager.heatFloat <= 0);
+        Assert.Null(Host.LastException);
+    }
+
+    [Fact]
     public void ALostFlameIsHiddenSoARedPotionShowsItAndTheRunStillEnds()
     {
         var play = new Play().Started();
