@@ -290,7 +290,7 @@ public class Scene
     static object Make(Type type, string name, Transform parent)
     {
         var g = new GameObject(name, parent);
-        return type == typeof(GameObject) ? g : type == typeof(RectTransform) || type == typeof(Transform) ? g.transform : g.AddComponent(type);
+        return type == typeof(GameObject) ? g : g.AddComponent(type);
     }
 
     // Runs one typed command and writes what it prints to the output.
