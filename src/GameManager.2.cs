@@ -667,6 +667,7 @@ public partial class GameManager : MonoBehaviour
         objectTrailHot.enabled = false;
         objectTrailBlack.enabled = false;
         steelBarStar.SetActive(false);
+        booster3activated = false;
 
         foreach(GameObject i in temperatureFlames)
         {

@@ -118,6 +118,8 @@ public class RuleTests
         Assert.Equal(5, Reset(play, -50, "Coins").Item1);
         GameManager.booster3activated = true;
         Assert.Equal(6, Reset(play, -50, "Coins").Item1);
+        play.Run("click GameManager.ResetGame");
+        Assert.Equal(5, Reset(play, -50, "Coins").Item1);
     }
 
     [Fact]
