@@ -152,7 +152,7 @@ public partial class GameManager : MonoBehaviour
                 if (objectYpos <= -10)
                 {
                     booster2HintHolder.SetActive(false);
-                    checkedY10thisgame = false;
+                    checkedY10thisgame = true;
                     visionBoosterHolderAnimator.SetInteger("State", 0);
                     shieldBoosterHolderAnimator.SetInteger("State", 0);
                     wealthBoosterHolderAnimator.SetInteger("State",0);
@@ -695,6 +695,9 @@ public partial class GameManager : MonoBehaviour
 
 
         ActivateMoneyAddItem();
+        // The flag clears before the next tick is scheduled; that tick sets it again, so it stays
+        // set until the chain ends and a new count stops the waiting tick.
+        currentlyAddingMoneyVisually = false;
 
         if (addingMoney)
         {
@@ -727,9 +730,6 @@ public partial class GameManager : MonoBehaviour
                 UpdateMoney(currency, false, true);
             }
         }
-
-        // The flag clears at the end of each tick, even while the next tick is already scheduled.
-        currentlyAddingMoneyVisually = false;
     }
 
     public void ActivateMoneyAddItem()
@@ -887,7 +887,7 @@ public partial class GameManager : MonoBehaviour
 
 
         ActivateDiamondsAddItem();
-
+        currentlyAddingDiamondsVisually = false;
         
         if (addingDiamonds)
         {
@@ -919,8 +919,6 @@ public partial class GameManager : MonoBehaviour
                 UpdateDiamonds(specialCurrency, false, true);
             }
         }
-
-        currentlyAddingDiamondsVisually = false;
     }
 
     public void ActivateDiamondsAddItem()
