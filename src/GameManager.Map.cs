@@ -220,7 +220,7 @@ public partial class GameManager : MonoBehaviour {
         
         // Sibling index of the child to scroll to. It stays 0 (the top) when neither the last-run
         // nor the hiscore section is found.
-        int lastSpeedRedSectionIndex = 0;
+        int scrollTargetIndex = 0;
         
         // moneenko jäljellä rauninneiden verran pitää lisätä
         int sectionsUntilLockLine = 6;
@@ -341,7 +341,7 @@ public partial class GameManager : MonoBehaviour {
                         {
                             // Sibling index, not section number, because the scroll offset below
                             // sums heights of children by sibling order.
-                            lastSpeedRedSectionIndex = transform.GetSiblingIndex();
+                            scrollTargetIndex = transform.GetSiblingIndex();
                             lastScoreSectionFound = true;
                             transform.GetChild(0).GetChild(4).gameObject.SetActive(true);
                             transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
@@ -374,7 +374,7 @@ public partial class GameManager : MonoBehaviour {
                                 // when upgrades are visible the offset is also calculated from that section
                                 if (lastScoreSectionFound == false)
                                 {
-                                    lastSpeedRedSectionIndex = transform.GetSiblingIndex();
+                                    scrollTargetIndex = transform.GetSiblingIndex();
                                 }
                             }
                             else
@@ -688,7 +688,7 @@ public partial class GameManager : MonoBehaviour {
             // Hidden children take no space in the list, so they are left out of the offset.
             if (transform.gameObject.activeSelf)
             {
-                if(transform.GetSiblingIndex() < lastSpeedRedSectionIndex)
+                if(transform.GetSiblingIndex() < scrollTargetIndex)
                 {
                     offset += transform.GetComponent<RectTransform>().sizeDelta.y;
                 }
@@ -698,10 +698,9 @@ public partial class GameManager : MonoBehaviour {
         if(updateOnlyUpgrades == false)
         {
             // to match the offset for whole thing
-            mapScrollRect.verticalNormalizedPosition = offset / (totalHeight);
-            // The same share measured from the other end, e.g. 1 - 0.3 = 0.7, is passed to Wtf.
-            float cock = 1 - offset / (totalHeight);
-            StartCoroutine(Wtf(cock));
+            mapScrollRect.verticalNormalizedPosition = offset / totalHeight;
+            // The same share measured from the other end, e.g. 1 - 0.3 = 0.7, is set after a delay.
+            StartCoroutine(ScrollMapAfterDelay(1 - offset / totalHeight));
         }
         
     }

@@ -33,9 +33,9 @@ public partial class GameManager : MonoBehaviour {
 
     }
 
-    IEnumerator Wtf(float lol) {
+    IEnumerator ScrollMapAfterDelay(float position) {
         yield return new WaitForSeconds(0.33f);
-        mapScrollRect.verticalNormalizedPosition = lol;
+        mapScrollRect.verticalNormalizedPosition = position;
     }
 
     public void UpdateSliders() {
