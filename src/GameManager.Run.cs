@@ -242,9 +242,9 @@ public partial class GameManager : MonoBehaviour
 
     public void TutorialHitMine()
     {
-        if(shownTutorialHitMIne == false)
+        if(shownTutorialHitMine == false)
         {
-            shownTutorialHitMIne = true;
+            shownTutorialHitMine = true;
             SoundManager.instance.CurtainFunction();
             gamePaused = true;
             tutorialScreen.SetActive(true);
@@ -738,8 +738,8 @@ public partial class GameManager : MonoBehaviour
             {
                 collectibleYposition = -25;
             }
-            firstHoleOfTheLayeri = true;
-            nextHoleIsFirstOfTheLayeri = false;
+            firstHoleOfTheLayer = true;
+            nextHoleIsFirstOfTheLayer = false;
             foreach (Transform child in collectiblesHolder.transform)
             {
                 if (!child.gameObject.activeInHierarchy)
@@ -761,10 +761,10 @@ public partial class GameManager : MonoBehaviour
                         collectibleYposition = collectibleYposition - Random.Range(3.0f, 5f);
                     }
                     int collectiblehundreds = 0;
-                    if (nextHoleIsFirstOfTheLayeri)
+                    if (nextHoleIsFirstOfTheLayer)
                     {
-                        nextHoleIsFirstOfTheLayeri = false;
-                        firstHoleOfTheLayeri = true;
+                        nextHoleIsFirstOfTheLayer = false;
+                        firstHoleOfTheLayer = true;
                     }
                     // Example: with hundreds = 100, a y of -97 snaps to -100, the hole receives
                     // 100, and the next boundary becomes 200.
@@ -773,11 +773,11 @@ public partial class GameManager : MonoBehaviour
                         collectibleYposition = -hundreds;
                         collectiblehundreds = hundreds;
                         hundreds = hundreds + 100;
-                        nextHoleIsFirstOfTheLayeri = true;
+                        nextHoleIsFirstOfTheLayer = true;
                     }
                     child.position = new Vector2(Random.Range(-2.5f, 2.5f), collectibleYposition);
-                    child.GetComponent<HoleScript>().ResetHole(collectiblehundreds, firstHoleOfTheLayeri, "Empty");
-                    firstHoleOfTheLayeri = false;
+                    child.GetComponent<HoleScript>().ResetHole(collectiblehundreds, firstHoleOfTheLayer, "Empty");
+                    firstHoleOfTheLayer = false;
                 }
             }
         }
@@ -793,21 +793,21 @@ public partial class GameManager : MonoBehaviour
             extraMax = extraMax + (0.02f * currentLayer);
             collectibleYposition = collectibleYposition - Random.Range(extraMinMax, extraMax);
             int collectiblehundreds = 0;
-            if (nextHoleIsFirstOfTheLayeri)
+            if (nextHoleIsFirstOfTheLayer)
             {
-                nextHoleIsFirstOfTheLayeri = false;
-                firstHoleOfTheLayeri = true;
+                nextHoleIsFirstOfTheLayer = false;
+                firstHoleOfTheLayer = true;
             }
             if (collectibleYposition <= -(hundreds - 5) && collectibleYposition >= -(hundreds + 5))
             {
                 collectibleYposition = -hundreds;
                 collectiblehundreds = hundreds;
                 hundreds = hundreds + 100;
-                nextHoleIsFirstOfTheLayeri = true;
+                nextHoleIsFirstOfTheLayer = true;
             }
             child.position = new Vector2(Random.Range(-2.5f, 2.5f), collectibleYposition);
-            child.GetComponent<HoleScript>().ResetHole(collectiblehundreds, firstHoleOfTheLayeri, "Empty");
-            firstHoleOfTheLayeri = false;
+            child.GetComponent<HoleScript>().ResetHole(collectiblehundreds, firstHoleOfTheLayer, "Empty");
+            firstHoleOfTheLayer = false;
         }        
     }
 
@@ -822,7 +822,7 @@ public partial class GameManager : MonoBehaviour
             int childSiblingIndex = child.GetSiblingIndex();
             child.transform.position = tutorialWaterPocketPositions[childSiblingIndex];
             child.gameObject.SetActive(true);
-            child.GetComponent<HoleScript>().ResetHole(0, firstHoleOfTheLayeri, tutorialWaterPocketIdentifiers[childSiblingIndex]);
+            child.GetComponent<HoleScript>().ResetHole(0, firstHoleOfTheLayer, tutorialWaterPocketIdentifiers[childSiblingIndex]);
         }
     }
 }

@@ -158,7 +158,7 @@ public partial class GameManager : MonoBehaviour
 
     bool shownTutorialMissedHot = false;
     bool shownTutorialHitCold = false;
-    bool shownTutorialHitMIne = false;
+    bool shownTutorialHitMine = false;
 
     private int lastScore;
 
@@ -168,8 +168,8 @@ public partial class GameManager : MonoBehaviour
     public GameObject collectiblesHolder;
     float collectibleYposition;
     public static int holesInteractedWithThisGame;
-    bool firstHoleOfTheLayeri;
-    bool nextHoleIsFirstOfTheLayeri;
+    bool firstHoleOfTheLayer;
+    bool nextHoleIsFirstOfTheLayer;
 
 
     public GameObject background1, background2, background3, backgroundHolder;

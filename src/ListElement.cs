@@ -16,7 +16,7 @@ public class ListElement : MonoBehaviour
     float middleOfTheMap;
     public GameObject mapHolder;
     float distanceLimit;
-    int siblingIndexi;
+    int siblingIndex;
 
     // Use this for initialization
     void Awake()
@@ -24,9 +24,9 @@ public class ListElement : MonoBehaviour
 
         // Only the first list element starts armed, so the initial centred item is selected
         // without any scrolling.
-        siblingIndexi = gameObject.transform.GetSiblingIndex();
+        siblingIndex = gameObject.transform.GetSiblingIndex();
         playAnim = false;
-        if (siblingIndexi == 0)
+        if (siblingIndex == 0)
         {
             playAnim = true;
         }
@@ -72,7 +72,7 @@ public class ListElement : MonoBehaviour
             {
                 if (thisElementHasBurner )
                 {
-                    GameManager.selectedBurner = siblingIndexi;
+                    GameManager.selectedBurner = siblingIndex;
                     GameManager.instance.UpdateBurner();
                     // The selection is only saved when the ownership string has a 'b' at this
                     // index. Unowned items are previewed but not saved.
@@ -88,7 +88,7 @@ public class ListElement : MonoBehaviour
 
                 if (thisElementHasSteelbar )
                 {
-                    GameManager.selectedSteelbar = siblingIndexi;
+                    GameManager.selectedSteelbar = siblingIndex;
                     GameManager.instance.UpdateSteelbar();
                     if (PlayerPrefs.GetString("steelbarOwnage")[GameManager.selectedSteelbar] == 'b')
                     {
