@@ -604,28 +604,23 @@ public partial class GameManager : MonoBehaviour
     {
         if (moneyAmount != 0)
         {
-            amountToAddMoney = 0;
-            amountToAddMoneySecond = 0;
             amountToAddMoney = moneyAmount;
-            amountToAddMoneySecond = moneyAmount;
+            amountLeftToAddMoney = moneyAmount;
             
-            int middleValue = 0;
-
             if (amountToAddMoney > 0)
             {
                 // currency already includes the change, so this is the starting number to count
                 // from. For example, 500 after adding 200 starts the count at 300. Subtracting a
                 // negative change gives the same result for losses.
-                middleValue = currency - amountToAddMoney;
+                amountOfMoneyChanging = currency - amountToAddMoney;
                 addingMoney = true;
             }
             else
             {
-                middleValue = currency - amountToAddMoney;
+                amountOfMoneyChanging = currency - amountToAddMoney;
                 addingMoney = false;
             }
 
-            amountOfMoneyChanging = middleValue;
             // If a count is already running, its text jumps to the final total and its coroutine
             // is stopped before the new count begins.
             if (currentlyAddingMoneyVisually)
@@ -642,55 +637,55 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    private IEnumerator MoneyWaitForX(float xTime)
+    private IEnumerator MoneyWaitForX(float delay)
     {
         currentlyAddingMoneyVisually = true;
-        yield return new WaitForSeconds(xTime);
+        yield return new WaitForSeconds(delay);
         
 
 
-        int midValue = 0;
+        int step = 0;
 
         // The step size depends on the remaining amount. For example, 250 left steps by 55, then
         // 195 by 55, 140 by 55, 85 by 5, and the last 9 units go one at a time.
-        if (Mathf.Abs(amountToAddMoneySecond) > 100000)
+        if (Mathf.Abs(amountLeftToAddMoney) > 100000)
         {
-            midValue = 55555;
+            step = 55555;
         }
-        else    if (Mathf.Abs(amountToAddMoneySecond) > 10000)
+        else    if (Mathf.Abs(amountLeftToAddMoney) > 10000)
         {
-            midValue = 5555;
+            step = 5555;
         }
-        else if(Mathf.Abs(amountToAddMoneySecond) > 1000)
+        else if(Mathf.Abs(amountLeftToAddMoney) > 1000)
         {
-            midValue = 555;
+            step = 555;
         }
 
-        else if( Mathf.Abs(amountToAddMoneySecond) > 100)
+        else if( Mathf.Abs(amountLeftToAddMoney) > 100)
         {
-            midValue = 55;
+            step = 55;
         }else
-        if (Mathf.Abs(amountToAddMoneySecond) >= 10)
+        if (Mathf.Abs(amountLeftToAddMoney) >= 10)
         {
-            midValue = 5;
+            step = 5;
         }
 
-        if (Mathf.Abs(amountToAddMoneySecond) < 10)
+        if (Mathf.Abs(amountLeftToAddMoney) < 10)
         {
-            midValue = 1;
+            step = 1;
         }
 
 
 
         if (addingMoney)
         {
-            amountToAddMoneySecond -= midValue;
-            amountOfMoneyChanging +=  midValue;            
+            amountLeftToAddMoney -= step;
+            amountOfMoneyChanging +=  step;            
         }
         else
         {
-            amountToAddMoneySecond += midValue;
-            amountOfMoneyChanging -=  midValue;           
+            amountLeftToAddMoney += step;
+            amountOfMoneyChanging -=  step;           
         }
 
 
@@ -708,8 +703,8 @@ public partial class GameManager : MonoBehaviour
                 UpdateMoney(amountOfMoneyChanging, true, false);
                 // amountToAddMoney holds the original total, so the delay is 0.5 / total / step.
                 // For example, 0.5/250/55 ≈ 0.00004 s, which means effectively the next frame.
-                float waiTime = Mathf.Abs(0.5f / amountToAddMoney / midValue);                
-               StartCoroutine("MoneyWaitForX", waiTime);
+                float waitTime = Mathf.Abs(0.5f / amountToAddMoney / step);                
+               StartCoroutine("MoneyWaitForX", waitTime);
                
             }
             else
@@ -722,7 +717,7 @@ public partial class GameManager : MonoBehaviour
             if (amountOfMoneyChanging > currency)
             {
                 UpdateMoney(amountOfMoneyChanging, false, true);
-                float waitTime = Mathf.Abs(0.5f / amountToAddMoney / midValue);
+                float waitTime = Mathf.Abs(0.5f / amountToAddMoney / step);
                 StartCoroutine("MoneyWaitForX", waitTime);
             }
             else
@@ -746,22 +741,22 @@ public partial class GameManager : MonoBehaviour
                 {
                     // The int overload of Random.Range excludes the maximum, giving 1 to 4 here
                     // and 1 to 3 for the loss animations.
-                    int middleValue = Random.Range(1, 5);
-                    if (middleValue == 1)
+                    int animationNumber = Random.Range(1, 5);
+                    if (animationNumber == 1)
                     {
                        addMoneyItem.GetComponent<Animation>().Play("EarnItemAnimation1"); 
                     }
-                    else if(middleValue == 2)
+                    else if(animationNumber == 2)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("EarnItemAnimation2");
                         
                     }
-                    else if(middleValue == 3)
+                    else if(animationNumber == 3)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("EarnItemAnimation3");
                         
                     }
-                    else if(middleValue == 4)
+                    else if(animationNumber == 4)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("EarnItemAnimation4");
                         
@@ -769,17 +764,17 @@ public partial class GameManager : MonoBehaviour
                 }
                 else
                 {
-                    int middleValue = Random.Range(1, 4);
-                    if (middleValue == 1)
+                    int animationNumber = Random.Range(1, 4);
+                    if (animationNumber == 1)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("LoseItemAnimation1"); 
                     }
-                    else if(middleValue == 2)
+                    else if(animationNumber == 2)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("LoseItemAnimation2");
                         
                     }
-                    else if(middleValue == 3)
+                    else if(animationNumber == 3)
                     {
                         addMoneyItem.GetComponent<Animation>().Play("LoseItemAnimation3");
                         
@@ -799,27 +794,23 @@ public partial class GameManager : MonoBehaviour
     {
         if (diamondsAmount != 0)
         {
-            amountToAddDiamonds = 0;
-            amountToAddDiamondsSecond = 0;
             amountToAddDiamonds = diamondsAmount;
-            amountToAddDiamondsSecond = diamondsAmount;
+            amountLeftToAddDiamonds = diamondsAmount;
 
-            int middleValue = 0;
             if (amountToAddDiamonds > 0)
             {
                 
                 // specialCurrency already includes the change, so this is the starting count.
-                middleValue = specialCurrency - amountToAddDiamonds;
+                amountOfDiamondsChanging = specialCurrency - amountToAddDiamonds;
                 addingDiamonds = true;
             }
             else
             {
                 
-                middleValue = specialCurrency - amountToAddDiamonds;
+                amountOfDiamondsChanging = specialCurrency - amountToAddDiamonds;
                 addingDiamonds = false;
             }
 
-            amountOfDiamondsChanging = middleValue;
             // A running diamond count is snapped to the final value and stopped before restarting.
             if (currentlyAddingDiamondsVisually)
             {
@@ -833,55 +824,55 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    private IEnumerator DiamondsWaitForX(float xTime)
+    private IEnumerator DiamondsWaitForX(float delay)
     {
         currentlyAddingDiamondsVisually = true;
-        yield return new WaitForSeconds(xTime);
+        yield return new WaitForSeconds(delay);
         
 
 
-        int midValue = 0;
+        int step = 0;
 
         // The diamond step sizes follow the same table as money. For example, 1500 left steps by
         // 555.
-        if (Mathf.Abs(amountToAddDiamondsSecond) > 100000)
+        if (Mathf.Abs(amountLeftToAddDiamonds) > 100000)
         {
-            midValue = 55555;
+            step = 55555;
         }
-        else    if (Mathf.Abs(amountToAddDiamondsSecond) > 10000)
+        else    if (Mathf.Abs(amountLeftToAddDiamonds) > 10000)
         {
-            midValue = 5555;
+            step = 5555;
         }
-        else if(Mathf.Abs(amountToAddDiamondsSecond) > 1000)
+        else if(Mathf.Abs(amountLeftToAddDiamonds) > 1000)
         {
-            midValue = 555;
+            step = 555;
         }
 
-        else if( Mathf.Abs(amountToAddDiamondsSecond) > 100)
+        else if( Mathf.Abs(amountLeftToAddDiamonds) > 100)
         {
-            midValue = 55;
+            step = 55;
         }else
-        if (Mathf.Abs(amountToAddDiamondsSecond) >= 10)
+        if (Mathf.Abs(amountLeftToAddDiamonds) >= 10)
         {
-            midValue = 5;
+            step = 5;
         }
 
-        if (Mathf.Abs(amountToAddDiamondsSecond) < 10)
+        if (Mathf.Abs(amountLeftToAddDiamonds) < 10)
         {
-            midValue = 1;
+            step = 1;
         }
 
 
 
         if (addingDiamonds)
         {
-            amountToAddDiamondsSecond -= midValue;
-            amountOfDiamondsChanging +=  midValue;            
+            amountLeftToAddDiamonds -= step;
+            amountOfDiamondsChanging +=  step;            
         }
         else
         {
-            amountToAddDiamondsSecond += midValue;
-            amountOfDiamondsChanging -=  midValue;           
+            amountLeftToAddDiamonds += step;
+            amountOfDiamondsChanging -=  step;           
         }
 
 
@@ -896,8 +887,8 @@ public partial class GameManager : MonoBehaviour
                 UpdateDiamonds(amountOfDiamondsChanging, true, false);
                 
                 // The delay divides by the original total and the step, the same as for money.
-                float waiTime = Mathf.Abs(0.5f / amountToAddDiamonds / midValue);
-                StartCoroutine("DiamondsWaitForX", waiTime);
+                float waitTime = Mathf.Abs(0.5f / amountToAddDiamonds / step);
+                StartCoroutine("DiamondsWaitForX", waitTime);
                
             }
             else
@@ -911,7 +902,7 @@ public partial class GameManager : MonoBehaviour
             {
                 UpdateDiamonds(amountOfDiamondsChanging, false, true);
                 
-                float waitTime = Mathf.Abs(0.5f / amountToAddDiamonds / midValue);
+                float waitTime = Mathf.Abs(0.5f / amountToAddDiamonds / step);
                 StartCoroutine("DiamondsWaitForX", waitTime);
             }
             else
@@ -931,22 +922,22 @@ public partial class GameManager : MonoBehaviour
                 StartCoroutine(DeActivateObjectWithDelay(addDiamondsItem));
                 if (addingDiamonds)
                 {
-                    int middleValue = Random.Range(1, 5);
-                    if (middleValue == 1)
+                    int animationNumber = Random.Range(1, 5);
+                    if (animationNumber == 1)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("EarnItemAnimation1"); 
                     }
-                    else if(middleValue == 2)
+                    else if(animationNumber == 2)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("EarnItemAnimation2");
                         
                     }
-                    else if(middleValue == 3)
+                    else if(animationNumber == 3)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("EarnItemAnimation3");
                         
                     }
-                    else if(middleValue == 4)
+                    else if(animationNumber == 4)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("EarnItemAnimation4");
                         
@@ -954,17 +945,17 @@ public partial class GameManager : MonoBehaviour
                 }
                 else
                 {
-                    int middleValue = Random.Range(1, 4);
-                    if (middleValue == 1)
+                    int animationNumber = Random.Range(1, 4);
+                    if (animationNumber == 1)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("LoseItemAnimation1"); 
                     }
-                    else if(middleValue == 2)
+                    else if(animationNumber == 2)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("LoseItemAnimation2");
                         
                     }
-                    else if(middleValue == 3)
+                    else if(animationNumber == 3)
                     {
                         addDiamondsItem.GetComponent<Animation>().Play("LoseItemAnimation3");
                         

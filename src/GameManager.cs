@@ -189,13 +189,13 @@ public partial class GameManager : MonoBehaviour
 
     public List<GameObject> addMoneyItems;
     int amountOfMoneyChanging;
-    int amountToAddMoney, amountToAddMoneySecond;
+    int amountToAddMoney, amountLeftToAddMoney;
     bool addingMoney;
     bool currentlyAddingMoneyVisually;
 
     public List<GameObject> addDiamondsItems;
     int amountOfDiamondsChanging;
-    int amountToAddDiamonds, amountToAddDiamondsSecond;
+    int amountToAddDiamonds, amountLeftToAddDiamonds;
     bool addingDiamonds;
     bool currentlyAddingDiamondsVisually;
 
