@@ -151,7 +151,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void WriteSaveString(bool addOnlyNewZeros, String newState, int index, String saveType)
     {
-        String url = null;
+        String savedString = null;
 
         String fileSaveStringText = string.Empty;
 
@@ -201,7 +201,7 @@ public partial class GameManager : MonoBehaviour
             // never reset by this method.
             if (PlayerPrefs.HasKey(saveType))
             {
-                url = PlayerPrefs.GetString(saveType);
+                savedString = PlayerPrefs.GetString(saveType);
             }
 
             else
@@ -233,9 +233,9 @@ public partial class GameManager : MonoBehaviour
             }
 
 
-            if (url != null)
+            if (savedString != null)
             {
-                fileSaveStringText = url;
+                fileSaveStringText = savedString;
             }
 
             // The string is padded with 'a' up to the holder's own child count.
@@ -251,10 +251,8 @@ public partial class GameManager : MonoBehaviour
 
             if (!addOnlyNewZeros)
             {
-                int i = index;
-                String currentChar = "a";
                 // index must be below the string length after padding, or the indexer throws.
-                currentChar = fileSaveStringText[i] + "";
+                String currentChar = fileSaveStringText[index] + "";
 
                 // Except for speed upgrades, a stored level is never lowered. If the stored
                 // character already ranks at or above newState, it is kept, so writing "b" over
@@ -269,7 +267,7 @@ public partial class GameManager : MonoBehaviour
 
                 StringBuilder sb = new StringBuilder(fileSaveStringText);
                 // char.Parse needs newState to be exactly one character, otherwise it throws.
-                sb[i] = char.Parse(newState);
+                sb[index] = char.Parse(newState);
                 fileSaveStringText = sb + "";
 
             }
@@ -310,7 +308,7 @@ public partial class GameManager : MonoBehaviour
             purchaseScreenInfoHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
             purchaseScreenLayerText.text = string.Empty;
-            currentIapItemIdentifierSelectedForPurchase = ("doubleCoins");
+            currentIapItemIdentifierSelectedForPurchase = "doubleCoins";
             purchaseScreenIapPurchaseButton.SetActive(true);
             purchaseScreenPurchaseButton.SetActive(false);
             purchaseScreenItemImage.sprite = doubleCoinsSprite;
@@ -326,7 +324,7 @@ public partial class GameManager : MonoBehaviour
             purchaseScreenInfoHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
             purchaseScreenLayerText.text = string.Empty;
-            currentIapItemIdentifierSelectedForPurchase = ("unlimitedShields");
+            currentIapItemIdentifierSelectedForPurchase = "unlimitedShields";
             purchaseScreenIapPurchaseButton.SetActive(true);
             purchaseScreenPurchaseButton.SetActive(false);
             purchaseScreenItemImage.sprite = unlimitedShieldsSprite;
@@ -344,7 +342,7 @@ public partial class GameManager : MonoBehaviour
             purchaseScreenInfoHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
             purchaseScreenLayerText.text = string.Empty;
-            currentIapItemIdentifierSelectedForPurchase = ("unlimitedVisions");
+            currentIapItemIdentifierSelectedForPurchase = "unlimitedVisions";
             purchaseScreenIapPurchaseButton.SetActive(true);
             purchaseScreenPurchaseButton.SetActive(false);
             purchaseScreenItemImage.sprite = unlimitedVisionsSprite;
@@ -362,7 +360,7 @@ public partial class GameManager : MonoBehaviour
             purchaseScreenInfoHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
             purchaseScreenLayerText.text = string.Empty;
-            currentIapItemIdentifierSelectedForPurchase = ("unlimitedWealth");
+            currentIapItemIdentifierSelectedForPurchase = "unlimitedWealth";
             purchaseScreenIapPurchaseButton.SetActive(true);
             purchaseScreenPurchaseButton.SetActive(false);
             purchaseScreenItemImage.sprite = unlimitedWealthSprite;

@@ -469,7 +469,7 @@ public partial class GameManager : MonoBehaviour {
                     int sectionNumber = index / 11;
                     #region Card
                     // cold
-                    if (currentHiscore >= requirementToUpgrade3)
+                    if (currentHiscore >= requirementToColdUpgrade)
                     {
                         transform.GetChild(0).GetChild(6).GetChild(5).GetChild(0).gameObject.SetActive(true);
                         transform.GetChild(0).GetChild(6).GetChild(5).GetChild(1).gameObject.SetActive(false);
@@ -509,7 +509,7 @@ public partial class GameManager : MonoBehaviour {
                     }
 
                     // heat
-                    if (currentHiscore >= requirementToUpgrade4)
+                    if (currentHiscore >= requirementToHotUpgrade)
                     {
                         transform.GetChild(0).GetChild(6).GetChild(2).GetChild(0).gameObject.SetActive(true);
                         transform.GetChild(0).GetChild(6).GetChild(2).GetChild(1).gameObject.SetActive(false);
@@ -572,7 +572,7 @@ public partial class GameManager : MonoBehaviour {
 
                     // Speed
 
-                    if (currentHiscore >= requirementToUpgrade2)
+                    if (currentHiscore >= requirementToSpeedUpgrade)
                     {
                         transform.GetChild(0).GetChild(5).GetChild(2).GetChild(5).gameObject.SetActive(false);
                         if (speedUpgrade == 0)

@@ -366,7 +366,7 @@ public partial class GameManager : MonoBehaviour
                     // Example: universalSpeed 4, both ramps at 1, speedUp 0.1, slowDown 0 gives 4
                     // * 1.1 = 4.4 down. Sideways speed always adds 0.33 before the same factors,
                     // giving 4.73.
-                    float upSpeed =  universalSpeed*startSlowFloat*(1+speedUpFloat)*(1-slowDownFloat)*pauseSmoothener;
+                    float downSpeed =  universalSpeed*startSlowFloat*(1+speedUpFloat)*(1-slowDownFloat)*pauseSmoothener;
                     float sideSpeed = (universalSpeed+0.33f) * startSlowFloat*(1+speedUpFloat)*(1-slowDownFloat)*pauseSmoothener;
 
                     if (freeFall)
@@ -382,7 +382,7 @@ public partial class GameManager : MonoBehaviour
                             freeFallSpeedBonus = 5;
                         }
 
-                        upSpeed += freeFallSpeedBonus;
+                        downSpeed += freeFallSpeedBonus;
                     }
                     else
                     {
@@ -398,7 +398,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             // Downward movement is skipped while paused, but all the ramps above
                             // keep advancing.
-                            hotObjectHolder.transform.Translate(Vector3.down * upSpeed * Time.deltaTime);
+                            hotObjectHolder.transform.Translate(Vector3.down * downSpeed * Time.deltaTime);
    
                         }
                         

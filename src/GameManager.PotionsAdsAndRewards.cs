@@ -282,11 +282,8 @@ public partial class GameManager : MonoBehaviour {
 
     public void ShowNextReward() {
 
-        string currentIdentifier = rewardIdentifierList[0];
-        int currentAmount = rewardAmountsList[0];
-
-        rewardIdentifierToBeClaimed = currentIdentifier;
-        rewardAmountToBeClaimed = currentAmount;
+        rewardIdentifierToBeClaimed = rewardIdentifierList[0];
+        rewardAmountToBeClaimed = rewardAmountsList[0];
     }
 
     public void ClaimReward() {
@@ -352,7 +349,6 @@ public partial class GameManager : MonoBehaviour {
                 ModifyChests(-1);
 
                 int previousIdentifier = 0;
-                int previousAmount = 0;
 
                 int howManyRewards = 0;
                 int howManyRewardsLotteryNumber = Random.Range(0, 101);
@@ -381,30 +377,25 @@ public partial class GameManager : MonoBehaviour {
                         rewardIdentifierList.Add("Coins");
                         rewardAmountsList.Add(50 * currentAmount);
                         rewardExtraInfoList.Add(-1);
-                        previousAmount = 50 * currentAmount;
                     } else if (currentIdentifier <= 80) {
                         rewardIdentifierList.Add("Diamonds");
                         rewardAmountsList.Add(5 * currentAmount);
                         rewardExtraInfoList.Add(-1);
-                        previousAmount = 5 * currentAmount;
                     } else if (currentIdentifier <= 90) {
                         if (currentAmount > 3) { currentAmount = 3; }
                         rewardIdentifierList.Add("Blues");
                         rewardAmountsList.Add(currentAmount);
                         rewardExtraInfoList.Add(-1);
-                        previousAmount = currentAmount;
                     } else if (currentIdentifier <= 96) {
                         if (currentAmount > 3) { currentAmount = 3; }
                         rewardIdentifierList.Add("Purples");
                         rewardAmountsList.Add(currentAmount);
                         rewardExtraInfoList.Add(-1);
-                        previousAmount = currentAmount;
                     } else if (currentIdentifier <= 100) {
                         if (currentAmount > 3) { currentAmount = 3; }
                         rewardIdentifierList.Add("Yellows");
                         rewardAmountsList.Add(currentAmount);
                         rewardExtraInfoList.Add(-1);
-                        previousAmount = currentAmount;
                     }
                 }
 
@@ -428,16 +419,16 @@ public partial class GameManager : MonoBehaviour {
 
                 child.transform.GetChild(1).GetChild(4).GetComponent<Text>().text = string.Empty; // unlock-text shenanigans
 
-                int giveMeIndex = rewardHolders.IndexOf(child);
+                int rewardIndex = rewardHolders.IndexOf(child);
 
-                string currentIdentifier = rewardIdentifierList[giveMeIndex];
+                string currentIdentifier = rewardIdentifierList[rewardIndex];
                 Text currentAmount = child.transform.GetChild(1).GetChild(3).GetComponent<Text>();
-                currentAmount.text = rewardAmountsList[giveMeIndex] + string.Empty;
+                currentAmount.text = rewardAmountsList[rewardIndex] + string.Empty;
                 Image currentImage = child.transform.GetChild(1).GetChild(1).GetComponent<Image>();
 
                 currentImage.color = Color.white;
 
-                if (rewardAmountsList[giveMeIndex] ==0) {
+                if (rewardAmountsList[rewardIndex] ==0) {
                     currentAmount.text = string.Empty;
                     child.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
                 } else {
@@ -471,7 +462,7 @@ public partial class GameManager : MonoBehaviour {
 
                 if (currentIdentifier == "Steelbar") {
 
-                    currentImage.sprite = steelbarSprites[rewardExtraInfoList[giveMeIndex]];
+                    currentImage.sprite = steelbarSprites[rewardExtraInfoList[rewardIndex]];
                     currentImage.color = ownedSteelbar;
                 }
                 if (currentIdentifier == "Chest") {

@@ -396,14 +396,14 @@ public partial class GameManager : MonoBehaviour
                 #endregion
                 #region Upgrades
 
-                if (oldScore < requirementToUpgrade3 && newScore >= requirementToUpgrade3)
+                if (oldScore < requirementToColdUpgrade && newScore >= requirementToColdUpgrade)
                 {
                     rewardIdentifierList.Add("ColdUpgrade");
                     rewardAmountsList.Add(0);
                     rewardExtraInfoList.Add(-1);
                     coldUpgradeIsNew = true;
                 }
-                if (oldScore < requirementToUpgrade4 && newScore >= requirementToUpgrade4)
+                if (oldScore < requirementToHotUpgrade && newScore >= requirementToHotUpgrade)
                 {
                     rewardIdentifierList.Add("HotUpgrade");
                     rewardAmountsList.Add(0);
@@ -591,8 +591,8 @@ public partial class GameManager : MonoBehaviour
             gameOverMonetiseSelectedAdIdentifier = "Diamond";
             // One extra step is added per 1000 hiscore points: a hiscore of 2500 gives 2, so the
             // text shows +60 diamonds (20 × 3).
-            int diamondAmount = PlayerPrefs.GetInt("Hiscore") / 1000;
-            gameOverMonetiseDiamondAmountText.text = "+" + (20 * (diamondAmount + 1)).ToString();
+            int hiscoreTier = PlayerPrefs.GetInt("Hiscore") / 1000;
+            gameOverMonetiseDiamondAmountText.text = "+" + (20 * (hiscoreTier + 1)).ToString();
         }
 
         if (randomInteger == 5)
@@ -602,9 +602,9 @@ public partial class GameManager : MonoBehaviour
 
             gameOverMonetiseSelectedAdIdentifier = "Chest";
 
-            int diamondAmount = PlayerPrefs.GetInt("Hiscore") / 1000;
+            int hiscoreTier = PlayerPrefs.GetInt("Hiscore") / 1000;
             // A hiscore of 2500 shows +3 chests.
-            gameOverMonetiseChestAmounText.text = "+" + (diamondAmount + 1).ToString();
+            gameOverMonetiseChestAmounText.text = "+" + (hiscoreTier + 1).ToString();
         }
     }
 
@@ -728,8 +728,7 @@ public partial class GameManager : MonoBehaviour
     {
         if (start)
         {
-            bool movedInThePast;
-            movedInThePast = false;
+            bool movedInThePast = false;
             hundreds = 100;
             if (hasCompletedTutorial == true)
             {

@@ -41,9 +41,9 @@ public partial class GameManager : MonoBehaviour
 		if (itemSelectedForPurchase == "SpeedUpgrade")
 		{
 			// Gem cost equals the slot index, so slot 4 costs 4 gems.
-			if (specialCurrency >= itemSelectedForPurchaseNum * 1)
+			if (specialCurrency >= itemSelectedForPurchaseNum)
 			{
-				ModifySpecialCurrency(-itemSelectedForPurchaseNum * 1);
+				ModifySpecialCurrency(-itemSelectedForPurchaseNum);
 
 				WriteSaveString(false, "c", itemSelectedForPurchaseNum, "mapUpgradesSpeed");
 
@@ -873,7 +873,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			// Speed, cold and hot upgrades stay locked until the stored Hiscore reaches their
 			// requirement. A locked click does nothing and leaves the "new" flag set.
-			if (PlayerPrefs.GetInt("Hiscore") >= requirementToUpgrade2)
+			if (PlayerPrefs.GetInt("Hiscore") >= requirementToSpeedUpgrade)
 			{
 				speedIsNew = false;
 				UpdateMapNews();
@@ -903,7 +903,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		if (type == 2)
 		{
-			if (PlayerPrefs.GetInt("Hiscore") >= requirementToUpgrade3)
+			if (PlayerPrefs.GetInt("Hiscore") >= requirementToColdUpgrade)
 			{
 				coldUpgradeIsNew = false;
 				UpdateMapNews();
@@ -917,7 +917,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		if (type == 3)
 		{
-			if (PlayerPrefs.GetInt("Hiscore") >= requirementToUpgrade4)
+			if (PlayerPrefs.GetInt("Hiscore") >= requirementToHotUpgrade)
 			{
 				hotUpgradeIsNew = false;
 				UpdateMapNews();

@@ -49,7 +49,7 @@ public partial class GameManager : MonoBehaviour
     int booster1price = 25, booster2price = 100, booster3price = 200;
     int booster4price = 50, booster5price = 200, booster6price = 350;
     int booster7price = 5, booster8price = 20, booster9price = 35;
-    int requirementToUpgrade3 = 2000, requirementToUpgrade4 = 4000;
+    int requirementToColdUpgrade = 2000, requirementToHotUpgrade = 4000;
     public bool booster1activated, booster2activated;
     public static bool booster3activated;
 
@@ -124,7 +124,7 @@ public partial class GameManager : MonoBehaviour
 
     public ScrollRect burnerScrollRect, steelbarScrollRect;
 
-    int requirementToUpgrade1, requirementToUpgrade2;
+    int requirementToRemoveMines, requirementToSpeedUpgrade;
 
     public Sprite speedUpgradeSprite, superSlowUpgradeSprite, superSpeedUpgradeSprite, coldUpgradeSprite, hotUpgradeSprite;
 

@@ -306,7 +306,7 @@ public class HoleScript : MonoBehaviour
 
 
         // Marking the hole entered stops HoleTriggerScript from treating the exit as a miss.
-        enterTriggerHolder.GetComponent<HoleTriggerScript>().ChangeBoolean(true);
+        enterTriggerHolder.GetComponent<HoleTriggerScript>().SetEntered(true);
     }
 
 
@@ -817,11 +817,11 @@ public class HoleScript : MonoBehaviour
         // heat. Hot water and coin holes (1, 4-8) start unentered and cost a flame if missed.
         if (chosenAbility == 2 || chosenAbility == 3 || chosenAbility == 10 || chosenAbility == 11 || chosenAbility == 12 || chosenAbility == 13 || chosenAbility == 14)
         {
-            enterTriggerHolder.GetComponent<HoleTriggerScript>().ChangeBoolean(true);
+            enterTriggerHolder.GetComponent<HoleTriggerScript>().SetEntered(true);
         }
         else
         {
-            enterTriggerHolder.GetComponent<HoleTriggerScript>().ChangeBoolean(false);
+            enterTriggerHolder.GetComponent<HoleTriggerScript>().SetEntered(false);
         }
 
     }

@@ -48,7 +48,7 @@ public class HoleTriggerScript : MonoBehaviour
         }
     }
 
-    public void ChangeBoolean(bool entered)
+    public void SetEntered(bool entered)
     {
         enteredThisHole = entered;
     }
