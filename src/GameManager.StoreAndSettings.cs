@@ -17,7 +17,7 @@ public partial class GameManager : MonoBehaviour
 
 		// Each item type is checked by its own independent if, not an else-if chain. Only one can
 		// match, because itemSelectedForPurchase holds a single value. A failed coin check just
-		// does nothing, while the gem-priced items fall through to the gem offer.
+		// does nothing, while the diamond-priced items fall through to the diamond offer.
 		if (itemSelectedForPurchase == "RemoveMines")
 		{
 			// Price scales with the slot index: slot 3 costs 30 coins. Slot 0 is therefore free.
@@ -40,7 +40,7 @@ public partial class GameManager : MonoBehaviour
 
 		if (itemSelectedForPurchase == "SpeedUpgrade")
 		{
-			// Gem cost equals the slot index, so slot 4 costs 4 gems.
+			// The diamond cost equals the slot index, so slot 4 costs 4 diamonds.
 			if (specialCurrency >= itemSelectedForPurchaseNum)
 			{
 				ModifySpecialCurrency(-itemSelectedForPurchaseNum);
@@ -77,7 +77,7 @@ public partial class GameManager : MonoBehaviour
 
 		if (itemSelectedForPurchase == "HotUpgrade")
 		{
-			// Hot costs 2 gems per slot index, so slot 5 costs 10.
+			// Hot costs 2 diamonds per slot index, so slot 5 costs 10.
 			if (specialCurrency >= itemSelectedForPurchaseNum * 2)
 			{
 				ModifySpecialCurrency(-itemSelectedForPurchaseNum * 2);
@@ -96,9 +96,8 @@ public partial class GameManager : MonoBehaviour
 		}
 
 
-		// The price index is taken from burnerPricesList before the item type check matters,
-		// because && short-circuits only after the type string matches. The list must therefore
-		// have an entry for every burner number.
+		// && reads the price only once the type is "Burner"; burnerPricesList must then have an
+		// entry for every burner number.
 		if ((itemSelectedForPurchase == "Burner") && (currency >= burnerPricesList[itemSelectedForPurchaseNum]))
 		{
 			ModifyCurrency(-burnerPricesList[itemSelectedForPurchaseNum]);
@@ -114,7 +113,7 @@ public partial class GameManager : MonoBehaviour
 
 		// Boosters 1–3, 4–6 and 7–9 form three kinds, each sold in amounts of 1, 5 and 10. The
 		// first argument of ModifyBooster is the amount and the second is the kind. Only kind 3 is
-		// paid in gems and so leads to the gem offer when the player is short.
+		// paid in diamonds and so leads to the diamond offer when the player is short.
 		if (itemSelectedForPurchase == "Booster")
 		{
 			if (itemSelectedForPurchaseNum == 1)
