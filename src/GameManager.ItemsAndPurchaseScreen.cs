@@ -211,7 +211,7 @@ public partial class GameManager : MonoBehaviour
                 // list starts as "baa". Every other type starts as all 'a'.
                 foreach (Transform entry in targetHolder.transform)
                 {
-                    if (entry.transform.GetSiblingIndex() == 0)
+                    if (entry.GetSiblingIndex() == 0)
                     {
                         if (saveType == "burnerOwnage" || saveType == "steelbarOwnage")
                         {

@@ -136,7 +136,7 @@ public partial class GameManager : MonoBehaviour
                 previousBackground.GetChild(3).GetComponent<SpriteRenderer>().color = bonusLayerColor;
             }
             
-            previousBackground.transform.position = new Vector2(0,deepestBackground);
+            previousBackground.position = new Vector2(0,deepestBackground);
 
         }
     }
@@ -276,7 +276,7 @@ public partial class GameManager : MonoBehaviour
             {
                 //Moving
                     //Check for backgrounds spawnning
-                    float levelAbsolute =Mathf.Abs(((int) (hotObjectHolder.transform.position.y / 100)));
+                    float levelAbsolute =Mathf.Abs((int) (hotObjectHolder.transform.position.y / 100));
                     // At most one tile is recycled per frame. A single frame would have to move
                     // more than 100 units to skip a spawn.
                     if (levelAbsolute > currentBackground)
@@ -536,7 +536,7 @@ public partial class GameManager : MonoBehaviour
         foreach (GameObject temperatureFlame in temperatureFlames)
         {
 
-            temperatureFlame.transform.GetComponent<FlameBombElement>().desiredX += 20;
+            temperatureFlame.GetComponent<FlameBombElement>().desiredX += 20;
                 
         }
         
@@ -544,7 +544,7 @@ public partial class GameManager : MonoBehaviour
         {
 
                  
-             bombShield.transform.GetComponent<FlameBombElement>().desiredX -= 20;
+             bombShield.GetComponent<FlameBombElement>().desiredX -= 20;
         }
         
     }
@@ -580,14 +580,14 @@ public partial class GameManager : MonoBehaviour
        foreach (GameObject temperatureFlame in temperatureFlames)
         {
 
-            temperatureFlame.transform.GetComponent<FlameBombElement>().desiredX += 20;
+            temperatureFlame.GetComponent<FlameBombElement>().desiredX += 20;
                 
         }
         
         foreach (GameObject bombShield in bombShields)
         {
 
-            bombShield.transform.GetComponent<FlameBombElement>().desiredX += 20;
+            bombShield.GetComponent<FlameBombElement>().desiredX += 20;
         }
         
     }

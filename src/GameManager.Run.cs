@@ -785,12 +785,12 @@ public partial class GameManager : MonoBehaviour
             Transform child = collectiblesHolder.transform.GetChild(0);
             child.SetAsLastSibling();
             child.gameObject.SetActive(true);
-            float extraMinMax = 3f;
-            float extraMax = 5f;
+            float minGap = 3f;
+            float maxGap = 5f;
             // The gaps widen with depth. At currentLayer 10, the spacing ranges from 3.1 to 5.2.
-            extraMinMax = extraMinMax + (0.01f * currentLayer);
-            extraMax = extraMax + (0.02f * currentLayer);
-            collectibleYposition = collectibleYposition - Random.Range(extraMinMax, extraMax);
+            minGap = minGap + (0.01f * currentLayer);
+            maxGap = maxGap + (0.02f * currentLayer);
+            collectibleYposition = collectibleYposition - Random.Range(minGap, maxGap);
             int collectiblehundreds = 0;
             if (nextHoleIsFirstOfTheLayer)
             {
@@ -819,7 +819,7 @@ public partial class GameManager : MonoBehaviour
         foreach (Transform child in collectiblesHolder.transform)
         {
             int childSiblingIndex = child.GetSiblingIndex();
-            child.transform.position = tutorialWaterPocketPositions[childSiblingIndex];
+            child.position = tutorialWaterPocketPositions[childSiblingIndex];
             child.gameObject.SetActive(true);
             child.GetComponent<HoleScript>().ResetHole(0, firstHoleOfTheLayer, tutorialWaterPocketIdentifiers[childSiblingIndex]);
         }

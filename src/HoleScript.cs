@@ -330,7 +330,7 @@ public class HoleScript : MonoBehaviour
         // Every piece of state from the previous use is reset first, because this object is
         // recycled for a new hole.
         errorFlashAnimator.SetInteger("State", 0);
-        string cleanOrBigOrSmall = "Normal";
+        string holeSize = "Normal";
 
 
         // Child 0 carries the tag that HotObjectScript reads. Every tag used here contains
@@ -429,11 +429,11 @@ public class HoleScript : MonoBehaviour
 
             if (upgradeHotInfo == 1)
             {
-                cleanOrBigOrSmall = "Big";
+                holeSize = "Big";
             }
             else
             {
-                cleanOrBigOrSmall = "Normal";
+                holeSize = "Normal";
             }
         }
         else
@@ -455,11 +455,11 @@ public class HoleScript : MonoBehaviour
 
                     if (upgradeHotInfo == 1)
                     {
-                        cleanOrBigOrSmall = "Big";
+                        holeSize = "Big";
                     }
                     else
                     {
-                        cleanOrBigOrSmall = "Normal";
+                        holeSize = "Normal";
                     }
                 }
 
@@ -472,11 +472,11 @@ public class HoleScript : MonoBehaviour
 
                     if (upgradeColdInfo == 1)
                     {
-                        cleanOrBigOrSmall = "Small";
+                        holeSize = "Small";
                     }
                     else
                     {
-                        cleanOrBigOrSmall = "Normal";
+                        holeSize = "Normal";
                     }
                 }
 
@@ -524,11 +524,11 @@ public class HoleScript : MonoBehaviour
 
                     if (upgradeHotInfo == 1)
                     {
-                        cleanOrBigOrSmall = "Big";
+                        holeSize = "Big";
                     }
                     else
                     {
-                        cleanOrBigOrSmall = "Normal";
+                        holeSize = "Normal";
                     }
                 }
 
@@ -551,7 +551,7 @@ public class HoleScript : MonoBehaviour
                         holeAbilityHolder.transform.GetChild(0).gameObject.SetActive(false);
                         transform.GetChild(0).gameObject.tag = "BombWater";
 
-                        cleanOrBigOrSmall = "Normal";
+                        holeSize = "Normal";
                     }
                     else
                     {
@@ -563,11 +563,11 @@ public class HoleScript : MonoBehaviour
 
                             if (upgradeHotInfo == 1)
                             {
-                                cleanOrBigOrSmall = "Big";
+                                holeSize = "Big";
                             }
                             else
                             {
-                                cleanOrBigOrSmall = "Normal";
+                                holeSize = "Normal";
                             }
                         }
 
@@ -580,11 +580,11 @@ public class HoleScript : MonoBehaviour
 
                             if (upgradeColdInfo == 1)
                             {
-                                cleanOrBigOrSmall = "Small";
+                                holeSize = "Small";
                             }
                             else
                             {
-                                cleanOrBigOrSmall = "Normal";
+                                holeSize = "Normal";
                             }
                         }
 
@@ -620,11 +620,11 @@ public class HoleScript : MonoBehaviour
 
                             if (upgradeHotInfo == 1)
                             {
-                                cleanOrBigOrSmall = "Big";
+                                holeSize = "Big";
                             }
                             else
                             {
-                                cleanOrBigOrSmall = "Normal";
+                                holeSize = "Normal";
                             }
                         }
                     }
@@ -663,11 +663,11 @@ public class HoleScript : MonoBehaviour
 
                 if (upgradeHotInfo == 1)
                 {
-                    cleanOrBigOrSmall = "Big";
+                    holeSize = "Big";
                 }
                 else
                 {
-                    cleanOrBigOrSmall = "Normal";
+                    holeSize = "Normal";
                 }
             }
 
@@ -694,11 +694,11 @@ public class HoleScript : MonoBehaviour
 
                 if (upgradeHotInfo == 1)
                 {
-                    cleanOrBigOrSmall = "Big";
+                    holeSize = "Big";
                 }
                 else
                 {
-                    cleanOrBigOrSmall = "Normal";
+                    holeSize = "Normal";
                 }
             }
 
@@ -710,7 +710,7 @@ public class HoleScript : MonoBehaviour
                 hotWaterParticles.enableEmission = false;
                 holeAbilityHolder.transform.GetChild(0).gameObject.SetActive(false);
 
-                cleanOrBigOrSmall = "Normal";
+                holeSize = "Normal";
             }
 
             if (upgradeSpeedInfo == 3)
@@ -721,7 +721,7 @@ public class HoleScript : MonoBehaviour
                 hotWaterParticles.enableEmission = false;
                 holeAbilityHolder.transform.GetChild(0).gameObject.SetActive(false);
 
-                cleanOrBigOrSmall = "Normal";
+                holeSize = "Normal";
             }
 
             if (upgradeSpeedInfo == 4)
@@ -732,7 +732,7 @@ public class HoleScript : MonoBehaviour
                 hotWaterParticles.enableEmission = false;
                 holeAbilityHolder.transform.GetChild(0).gameObject.SetActive(false);
 
-                cleanOrBigOrSmall = "Normal";
+                holeSize = "Normal";
             }
 
             if (upgradeSpeedInfo == 5)
@@ -743,7 +743,7 @@ public class HoleScript : MonoBehaviour
                 hotWaterParticles.enableEmission = false;
                 holeAbilityHolder.transform.GetChild(0).gameObject.SetActive(false);
 
-                cleanOrBigOrSmall = "Normal";
+                holeSize = "Normal";
             }
         }
 
@@ -752,7 +752,7 @@ public class HoleScript : MonoBehaviour
         // Sprite, scale and collider radius are set together so the visible hole matches its hit
         // area. Normal uses a scale of about 0.95 and radius 1, Small uses 0.83 and 0.88, and Big
         // uses 1.08 and 1.13.
-        if(cleanOrBigOrSmall == "Normal"){
+        if(holeSize == "Normal"){
             blackCircleSprite.sprite = circle200x200;
         waterSprite.gameObject.transform.localScale = new Vector2(0.9546497f,0.9546497f);
         coldWaterAnim.gameObject.transform.localScale = new Vector2(0.9546497f,0.9546497f);
@@ -763,14 +763,14 @@ public class HoleScript : MonoBehaviour
             }
            
         }
-        if(cleanOrBigOrSmall == "Small"){
+        if(holeSize == "Small"){
              blackCircleSprite.sprite = circle150x150;
         waterSprite.gameObject.transform.localScale = new Vector2(0.8324131f,0.8324131f);
         coldWaterAnim.gameObject.transform.localScale = new Vector2(0.8324131f,0.8324131f);
         hotWaterAnim.gameObject.transform.localScale = new Vector2(0.8324131f,0.8324131f);
             circleCol.radius = 0.88f;
         }
-        if(cleanOrBigOrSmall == "Big"){
+        if(holeSize == "Big"){
             blackCircleSprite.sprite = circle225x225;
              waterSprite.gameObject.transform.localScale = new Vector2(1.082929f,1.082929f);
         coldWaterAnim.gameObject.transform.localScale = new Vector2(1.082929f,1.082929f);
