@@ -260,7 +260,7 @@ public partial class GameManager : MonoBehaviour {
                         // section 20 and layer 2.
                         transform.GetChild(0).GetChild(9).GetComponent<Text>().text = Translator.instance.GetLayerName(index/10);
                         transform.GetChild(0).GetChild(4).GetChild(0).gameObject.SetActive(false);
-                        if (PlayerPrefs.GetInt("Hiscore") / 100 + 1 >= index)
+                        if (hiscoreSection >= index)
                         {
                             transform.GetChild(0).GetChild(8).gameObject.SetActive(true);
                         }
@@ -293,7 +293,7 @@ public partial class GameManager : MonoBehaviour {
                         index -= index / 11;
 
                         transform.GetChild(0).GetChild(9).gameObject.SetActive(false);
-                        if (PlayerPrefs.GetInt("Hiscore") / 100 + 1 >= index)
+                        if (hiscoreSection >= index)
                         {
                             transform.GetChild(0).GetComponent<Image>().color = backgroundColors[previousIndex];
                             transform.GetChild(0).GetChild(0).GetComponent<Image>().color = backgroundColors[index];
@@ -306,7 +306,7 @@ public partial class GameManager : MonoBehaviour {
                             transform.GetChild(0).GetChild(5).gameObject.SetActive(true);
                             transform.GetChild(0).GetChild(6).gameObject.SetActive(true);
                             // Should activate 1 in speed section if currenty at that depth
-                            if (index <= PlayerPrefs.GetInt("Hiscore") / 100 + 1 && gameEnded)
+                            if (index <= hiscoreSection && gameEnded)
                             {
                                 // 'a' marks a section reached but not yet announced. The marker
                                 // shows once and is saved as 'b', so later refreshes do not show
@@ -329,7 +329,7 @@ public partial class GameManager : MonoBehaviour {
                         }
                         // Speed and depth visited ja section visible
 
-                        if (PlayerPrefs.GetInt("Hiscore") / 100 >= index)
+                        if (hiscore / 100 >= index)
                         {
                         }
                         else
@@ -456,8 +456,6 @@ public partial class GameManager : MonoBehaviour {
 
                 if (index > 0)
                 {
-                    int currentHiscore = PlayerPrefs.GetInt("Hiscore");
-
                     // Letter to int id goes from left to right and id 1 is the map water so start from 2
                     // also first letter is dud
                     int mineUpgrade = DataManager.instance.IntFromAlphabet(PlayerPrefs.GetString("mapUpgradesMines")[index] + "");
@@ -469,7 +467,7 @@ public partial class GameManager : MonoBehaviour {
                     int sectionNumber = index / 11;
                     #region Card
                     // cold
-                    if (currentHiscore >= requirementToColdUpgrade)
+                    if (hiscore >= requirementToColdUpgrade)
                     {
                         transform.GetChild(0).GetChild(6).GetChild(5).GetChild(0).gameObject.SetActive(true);
                         transform.GetChild(0).GetChild(6).GetChild(5).GetChild(1).gameObject.SetActive(false);
@@ -509,7 +507,7 @@ public partial class GameManager : MonoBehaviour {
                     }
 
                     // heat
-                    if (currentHiscore >= requirementToHotUpgrade)
+                    if (hiscore >= requirementToHotUpgrade)
                     {
                         transform.GetChild(0).GetChild(6).GetChild(2).GetChild(0).gameObject.SetActive(true);
                         transform.GetChild(0).GetChild(6).GetChild(2).GetChild(1).gameObject.SetActive(false);
@@ -572,7 +570,7 @@ public partial class GameManager : MonoBehaviour {
 
                     // Speed
 
-                    if (currentHiscore >= requirementToSpeedUpgrade)
+                    if (hiscore >= requirementToSpeedUpgrade)
                     {
                         transform.GetChild(0).GetChild(5).GetChild(2).GetChild(5).gameObject.SetActive(false);
                         if (speedUpgrade == 0)
