@@ -348,7 +348,7 @@ public partial class GameManager : MonoBehaviour {
 
                 ModifyChests(-1);
 
-                int previousIdentifier = 0;
+                int rewardsDrawn = 0;
 
                 int howManyRewards = 0;
                 int howManyRewardsLotteryNumber = Random.Range(0, 101);
@@ -361,8 +361,8 @@ public partial class GameManager : MonoBehaviour {
                 for (int i = 0; i < howManyRewards; i++) {
 
                     int currentIdentifier = Random.Range(0, 101);
-                    if (previousIdentifier == 0) { currentIdentifier = 0; }
-                    previousIdentifier++;
+                    if (rewardsDrawn == 0) { currentIdentifier = 0; }
+                    rewardsDrawn++;
 
                     int currentAmount = Random.Range(0, 101);
 
